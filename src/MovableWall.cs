@@ -1,0 +1,55 @@
+using UnityEngine;
+
+/// <summary>
+/// Leverable wall moved by a PathWaypoint on the same object; shakes the camera while moving.
+/// </summary>
+public class MovableWall : NinjaMomie.Leverable
+{
+	private CameraController m_camera;
+	private PathWaypoint m_path;
+	private bool m_bsoundLaunched = false;
+	
+	private static float m_ftimerLaunchSound;
+	
+	// Use this for initialization
+	void Start ()
+	{
+		base.start();
+		
+		m_camera = GameObject.FindGameObjectWithTag("MainCamera").GetComponent("CameraController") as CameraController;
+		m_path = transform.GetComponent("PathWaypoint") as PathWaypoint;
+	}
+	
+	// Update is called once per frame
+	void Update ()
+	{
+		base.update();
+		
+		if(m_path!=null && m_bactive && m_path.m_bworks)
+		{
+			// Sound plays once per run of the path, reset only on reinit.
+			if(!m_bsoundLaunched && m_soundActivation != null && m_ftimerLaunchSound <= 0.0f)
+			{
+				m_ftimerLaunchSound = 0.5f;
+				m_bsoundLaunched = true;
+				m_camera.audio.PlayOneShot(m_soundActivation);
+			}
+			
+			m_camera.launchShake(0.1f, 0.5f);
+		}
+		
+		if(m_ftimerLaunchSound > 0.0f)
+			m_ftimerLaunchSound -= Time.deltaTime;
+	}
+	
+	protected override void reinit()
+	{
+		base.reinit();
+		
+		m_bsoundLaunched = false;
+		
+		m_path.reinit();
+		// m_path is used without a null check here, unlike in Update.
+		transform.position = m_v3initPosition;
+	}
+}
