@@ -153,9 +153,8 @@ public class Character_Controller : NinjaMomie.Entity
             this.m_animation.renderer.material.color = Color.red;
         }
 
-        // Toggles protection while both keys are held; the check runs every frame, so holding them
-        // flips the state each frame.
-        if (Input.GetKey(KeyCode.LeftControl) && Input.GetKey(KeyCode.I))
+        // Toggles protection once each time I is pressed while Control is held.
+        if (Input.GetKey(KeyCode.LeftControl) && Input.GetKeyDown(KeyCode.I))
         {
             if (this.m_finvulnerableTime > 0)
             {

@@ -21,6 +21,7 @@ public class Checkpoint : Actionnable
     /*--------------------------------------*/
     void Update()
     {
+        base.update();
         // Once the activation animation has played through, it is swapped for the looping lit
         // state.
         if (!this.m_bactionnable && m_animation.getCurrentAnimationName() == "sarcophage_activation")

@@ -19,8 +19,8 @@ public class Lock : NinjaMomie.Trigger
 	// Use this for initialization
 	void Start ()
 	{
-		// Only a stored value above 1 restores the unlock here; triggerEnter writes 1.
-		if(PlayerPrefs.GetInt("Chain" + m_iidChainUnlock) > 1)
+		// A stored 1 (unlocked, written by triggerEnter) or 2 (chain rolled up) restores the unlock.
+		if(PlayerPrefs.GetInt("Chain" + m_iidChainUnlock) >= 1)
 		{
 			m_bunlock = true;
 			
