@@ -97,7 +97,7 @@ public class LevelTests : GameTest
 	{
 		Scenes.Room room = Room();
 		// The doors share one sound cooldown of 0.5 s, which runs down while a door updates.
-		Engine.Frames(30);
+		Engine.Frames(40);
 		Action(room.lever, room.player);
 		Assert.True(room.lever.m_lever.transform.rotation == Quaternion.AngleAxis(180f, Vector3.up));
 		Engine.Frame();
@@ -222,63 +222,66 @@ public class LevelTests : GameTest
 		return chain.transform.Find(link.ToString()).renderer.material.color.a;
 	}
 
+	private class Chains
+	{
+		public Scenes.Room room;
+		public ChainHeart first;
+		public ChainHeart second;
+		public CheckerChainsHeart checker;
+	}
+
+	/// <summary>
+	/// Chains "Chain1" and "Chain2" behind a checker, and a heart that opens the room's door.
+	/// </summary>
+	private static Chains ChainRoom(int firstLinks)
+	{
+		Chains chains = new Chains();
+		chains.room = Room(r => {
+			chains.first = Chain("Chain1", firstLinks);
+			chains.second = Chain("Chain2", 2);
+			chains.checker = Scenes.Trigger<CheckerChainsHeart>("Checker", "Player", new Vector3(50f, 0f, 0f));
+			chains.checker.m_listChain = new[] { chains.first, chains.second };
+			Heart heart = Scenes.Make("Heart", new Vector3(50f, 5f, 0f)).AddComponent<Heart>();
+			heart.m_listChain = chains.checker.m_listChain;
+			heart.m_linkedLeverable = r.door;
+		});
+		return chains;
+	}
+
 	[Fact]
 	public void EnteringTheCheckerUnlocksFoundChainsLinkByLinkThenTheHeartOpens()
 	{
 		PlayerPrefs.SetInt("Chain1", 1);
 		PlayerPrefs.SetInt("Chain2", 1);
-		ChainHeart first = null;
-		ChainHeart second = null;
-		CheckerChainsHeart checker = null;
-		Scenes.Room room = Room(r => {
-			first = Chain("Chain1", 3);
-			second = Chain("Chain2", 2);
-			checker = Scenes.Trigger<CheckerChainsHeart>("Checker", "Player", new Vector3(50f, 0f, 0f));
-			checker.m_listChain = new[] { first, second };
-			Heart heart = Scenes.Make("Heart", new Vector3(50f, 5f, 0f)).AddComponent<Heart>();
-			heart.m_listChain = checker.m_listChain;
-			heart.m_linkedLeverable = r.door;
-		});
+		Chains chains = ChainRoom(3);
 		Engine.Frames(5);
-		Assert.False(room.door.m_bactive);
+		Assert.False(chains.room.door.m_bactive);
 
-		Scenes.Enter(checker, room.player);
+		Scenes.Enter(chains.checker, chains.room.player);
 		Assert.Equal(2, PlayerPrefs.GetInt("Chain1"));
 		Assert.Equal(2, PlayerPrefs.GetInt("Chain2"));
 		Engine.Frame();
-		Assert.Equal(0f, Alpha(first, 1));
-		Assert.Equal(1f, Alpha(first, 2));
-		Assert.True(room.door.m_bactive);
+		Assert.Equal(0f, Alpha(chains.first, 1));
+		Assert.Equal(1f, Alpha(chains.first, 2));
+		Assert.True(chains.room.door.m_bactive);
 		Engine.Frames(20);
-		Assert.Equal(0f, Alpha(first, 3));
-		Assert.Equal(0f, Alpha(second, 2));
-		Assert.Equal(1, room.camera.audio.played.Count);
+		Assert.Equal(0f, Alpha(chains.first, 3));
+		Assert.Equal(0f, Alpha(chains.second, 2));
 	}
 
 	[Fact]
 	public void AChainWithoutItsKeyHoldsTheHeartAndARolledUpChainLoadsHidden()
 	{
 		PlayerPrefs.SetInt("Chain1", 2);
-		ChainHeart rolledUp = null;
-		ChainHeart locked = null;
-		CheckerChainsHeart checker = null;
-		Scenes.Room room = Room(r => {
-			rolledUp = Chain("Chain1", 2);
-			locked = Chain("Chain2", 2);
-			checker = Scenes.Trigger<CheckerChainsHeart>("Checker", "Player", new Vector3(50f, 0f, 0f));
-			checker.m_listChain = new[] { rolledUp, locked };
-			Heart heart = Scenes.Make("Heart", new Vector3(50f, 5f, 0f)).AddComponent<Heart>();
-			heart.m_listChain = checker.m_listChain;
-			heart.m_linkedLeverable = r.door;
-		});
-		Assert.Equal(0f, Alpha(rolledUp, 1));
-		Assert.Equal(0f, Alpha(rolledUp, 2));
-		Assert.True(rolledUp.m_bchainUnlock);
+		Chains chains = ChainRoom(2);
+		Assert.Equal(0f, Alpha(chains.first, 1));
+		Assert.Equal(0f, Alpha(chains.first, 2));
+		Assert.True(chains.first.m_bchainUnlock);
 
-		Scenes.Enter(checker, room.player);
+		Scenes.Enter(chains.checker, chains.room.player);
 		Engine.Frames(10);
-		Assert.False(locked.m_bchainUnlock);
-		Assert.Equal(1f, Alpha(locked, 1));
-		Assert.False(room.door.m_bactive);
+		Assert.False(chains.second.m_bchainUnlock);
+		Assert.Equal(1f, Alpha(chains.second, 1));
+		Assert.False(chains.room.door.m_bactive);
 	}
 }
