@@ -89,7 +89,7 @@ namespace UnityEngine
 		public float volume
 		{
 			get { return m_volume; }
-			set { m_volume = Mathf.Clamp01(value); }
+			set { m_volume = System.Math.Max(0f, System.Math.Min(1f, value)); }
 		}
 
 		public void PlayOneShot(AudioClip clip)

@@ -197,7 +197,7 @@ namespace UnityEngine
 			this.height = height;
 		}
 
-		public bool Contains(float px, float py)
+		internal bool Contains(float px, float py)
 		{
 			return px >= x && px < x + width && py >= y && py < y + height;
 		}
@@ -208,11 +208,6 @@ namespace UnityEngine
 		public static float Abs(float f)
 		{
 			return Math.Abs(f);
-		}
-
-		public static float Clamp01(float f)
-		{
-			return Math.Max(0f, Math.Min(1f, f));
 		}
 	}
 

@@ -175,11 +175,6 @@ namespace UnityEngine
 			get { return GetComponent<Collider>(); }
 		}
 
-		public AudioSource audio
-		{
-			get { return GetComponent<AudioSource>(); }
-		}
-
 		public void SetActive(bool value)
 		{
 			active = value;
@@ -281,7 +276,7 @@ namespace UnityEngine
 
 		public AudioSource audio
 		{
-			get { return gameObject.audio; }
+			get { return gameObject.GetComponent<AudioSource>(); }
 		}
 
 		public Component GetComponent(string type)
@@ -382,7 +377,7 @@ namespace UnityEngine
 				{
 					field.SetValue(component, Array.CreateInstance(type.GetElementType(), 0));
 				}
-				else if ((type.Attributes & TypeAttributes.Serializable) != 0 && !typeof(Object).IsAssignableFrom(type) && type.GetConstructor(Type.EmptyTypes) != null)
+				else if (Attribute.IsDefined(type, typeof(SerializableAttribute)) && !typeof(Object).IsAssignableFrom(type) && type.GetConstructor(Type.EmptyTypes) != null)
 				{
 					field.SetValue(component, Activator.CreateInstance(type));
 				}

@@ -30,7 +30,6 @@ namespace UnityEngine
 
 	public enum KeyCode
 	{
-		None,
 		Delete,
 		LeftControl,
 		I,
