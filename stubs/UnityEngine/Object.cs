@@ -27,11 +27,11 @@ namespace UnityEngine
 			GameObject source = original as GameObject ?? ((Component)original).gameObject;
 			Dictionary<Object, Object> copies = new Dictionary<Object, Object>();
 			GameObject copy = copyTree(source, copies);
-			copy.transform.parent = null;
 			foreach (Object clone in copies.Values)
 			{
 				remap(clone, copies);
 			}
+			copy.transform.parent = null;
 			copy.transform.position = position;
 			copy.transform.rotation = rotation;
 			return copies[original];
