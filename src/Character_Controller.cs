@@ -743,14 +743,14 @@ public class Character_Controller : NinjaMomie.Entity
                 this.m_bslide = false;
                 this.launchShadow();
             }
+        }
 
-            if (this.isDashing())
+        if (this.isDashing())
+        {
+            this.m_ftimerDashLaunched -= Time.deltaTime;
+            if (this.m_ftimerDashLaunched <= 0)
             {
-                this.m_ftimerDashLaunched -= Time.deltaTime;
-                if (this.m_ftimerDashLaunched <= 0)
-                {
-                    this.m_ftimerDashLaunched = 0;
-                }
+                this.m_ftimerDashLaunched = 0;
             }
         }
 

@@ -48,8 +48,8 @@ public class MovableWall : NinjaMomie.Leverable
 		
 		m_bsoundLaunched = false;
 		
+		transform.position = m_v3initPosition;
 		m_path.reinit();
 		// m_path is used without a null check here, unlike in Update.
-		transform.position = m_v3initPosition;
 	}
 }

@@ -111,12 +111,15 @@ public class PathWaypoint : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// Restarts at the first waypoint; the position is reset by the caller.
+	/// Restarts at the first waypoint; the caller resets the position first.
 	/// </summary>
 	public void reinit()
 	{
 		m_bworks = true;
 		
 		m_icurrentWaypoint = 0;
+		
+		// Reference normal of the first leg, as Start computes it.
+		m_v3normal = Vector3.Cross(new Vector3(0.0f, 0.0f, -1.0f), this.transform.position - m_listWaypoint[m_icurrentWaypoint].m_position);
 	}
 }

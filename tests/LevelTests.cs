@@ -67,18 +67,18 @@ public class LevelTests : GameTest
 			pikeBall.gameObject.AddComponent<Rigidbody>();
 			ironPikeBall = Scenes.Make("Iron pike ball", new Vector3(6f, 5f, 0f)).AddComponent<IronPikeBall>();
 			ironPikeBall.gameObject.AddComponent<Rigidbody>();
-			wall = Wall(new Vector3(30f, 0f, 0f), true, new Vector3(0f, 4f, 0f));
+			wall = Wall(new Vector3(30f, 0f, 0f), true, new Vector3(4f, 0f, 0f), new Vector3(0f, 0f, 0f));
 			r.door.m_bdoorReinitable = true;
 			r.lever.m_linkedLeverable = new NinjaMomie.Leverable[] { r.door, wall };
 		});
 		Action(room.lever, room.player);
-		Engine.Frames(30);
+		Engine.Frames(60);
 		pikeBall.transform.position = new Vector3(5f, 0f, 0f);
 		pikeBall.rigidbody.velocity = new Vector3(0f, -3f, 0f);
 		ironPikeBall.transform.position = new Vector3(6f, 0f, 0f);
 		ironPikeBall.rigidbody.velocity = new Vector3(0f, -3f, 0f);
 		Assert.True(room.door.transform.position.y > 1f);
-		Assert.True(wall.transform.position.y > 1f);
+		Assert.True(wall.transform.position.x > 31f);
 
 		Press(KeyCode.Delete);
 		Assert.Equal(new Vector3(5f, 5f, 0f), pikeBall.transform.position);
@@ -90,6 +90,11 @@ public class LevelTests : GameTest
 		Assert.Equal(new Vector3(30f, 0f, 0f), wall.transform.position);
 		Engine.Frames(60);
 		Assert.Equal(new Vector3(16f, 0f, 0f), room.door.transform.position);
+
+		// Reset on its way back, the wall sets off again from its start.
+		Action(room.lever, room.player);
+		Engine.Frame();
+		Assert.True(wall.transform.position.x < 31f);
 	}
 
 	[Fact]

@@ -84,7 +84,6 @@ public class PlayerTests : GameTest
 		Hold("DashHorizontal", 1f, 3);
 		Hold("DashVertical", -1f);
 		Assert.Equal(new Vector3(0f, 20f, 0f), room.player.rigidbody.velocity);
-		Engine.Frame();
 		Hold("DashHorizontal", -1f);
 		Assert.Equal(new Vector3(0f, 20f, 0f), room.player.rigidbody.velocity);
 	}
