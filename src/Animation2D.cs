@@ -92,14 +92,14 @@ public class Animation2D : MonoBehaviour
 					}
 				}
 				
-				// Past the last frame (or below 0 when reversed), loops back to frame 0 or stops
-				// on the last shown frame.
+				// Past the last frame (or below 0 when reversed), loops back to frame 0 (to the last
+				// frame when reversed) or stops on the last shown frame.
 				if(m_icurrentFrameAnimation > m_inumberFrame[m_icurrentAnimation] - 1 
 					|| (m_breversed && m_icurrentFrameAnimation < 0))
 				{
 					if(m_anim[m_icurrentAnimation].m_bloop)
 					{
-						m_icurrentFrameAnimation = 0;
+						m_icurrentFrameAnimation = m_breversed ? m_inumberFrame[m_icurrentAnimation] - 1 : 0;
 					}
 					else
 					{
@@ -140,6 +140,7 @@ public class Animation2D : MonoBehaviour
 			{
 				m_icurrentFrameAnimation = 0;
 				m_bend = false;
+				m_breversed = false;
 				m_icurrentAnimation = idAnim;
 				m_bplayed = true;
 				bfound = true;
@@ -164,6 +165,7 @@ public class Animation2D : MonoBehaviour
 		{
 			m_icurrentFrameAnimation = 0;
 			m_bend = false;
+			m_breversed = false;
 			m_icurrentAnimation = _iid;
 			m_bplayed = true;
 			bfound = true;

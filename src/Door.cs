@@ -20,6 +20,11 @@ public class Door : NinjaMomie.Leverable
 	/// </summary>
 	private static float m_ftimerLaunchSound;
 	
+	/// <summary>
+	/// The one door that runs the shared cooldown down, so that it counts once a frame.
+	/// </summary>
+	private static Door m_doorTimer;
+	
 	void Start ()
 	{
 		base.start();
@@ -78,7 +83,10 @@ public class Door : NinjaMomie.Leverable
 		}
 		
 		
-		if(m_ftimerLaunchSound > 0.0f)
+		if(!m_doorTimer)
+			m_doorTimer = this;
+		
+		if(m_ftimerLaunchSound > 0.0f && m_doorTimer == this)
 			m_ftimerLaunchSound -= Time.deltaTime;
 	}
 	

@@ -11,6 +11,9 @@ public class MovableWall : NinjaMomie.Leverable
 	
 	private static float m_ftimerLaunchSound;
 	
+	// The one wall that runs the shared cooldown down, so that it counts once a frame.
+	private static MovableWall m_wallTimer;
+	
 	// Use this for initialization
 	void Start ()
 	{
@@ -38,7 +41,10 @@ public class MovableWall : NinjaMomie.Leverable
 			m_camera.launchShake(0.1f, 0.5f);
 		}
 		
-		if(m_ftimerLaunchSound > 0.0f)
+		if(!m_wallTimer)
+			m_wallTimer = this;
+		
+		if(m_ftimerLaunchSound > 0.0f && m_wallTimer == this)
 			m_ftimerLaunchSound -= Time.deltaTime;
 	}
 	

@@ -83,4 +83,21 @@ public class AnimationTests : GameTest
 		Assert.Equal("momie_run", animation.getCurrentAnimationName());
 		Assert.Equal(1, animation.getCurrentFrame());
 	}
+
+	[Fact]
+	public void AReversedLoopWrapsToItsLastFrameAndTheNextAnimationPlaysForward()
+	{
+		Animation2D animation = Sprite();
+		Engine.Frame();
+		animation.setReversedAnimation("momie_run");
+		FramesUntil(() => Shown(animation) == "momie_run_1", 4);
+		FramesUntil(() => Shown(animation) == "momie_run_0", 4);
+		FramesUntil(() => Shown(animation) == "momie_run_1", 4);
+
+		animation.m_anim[0].m_bloop = false;
+		animation.setAnimation("momie_run");
+		FramesUntil(() => animation.getCurrentFrame() != 0, 4);
+		Assert.Equal(1, animation.getCurrentFrame());
+		Assert.False(animation.m_bend);
+	}
 }

@@ -77,11 +77,13 @@ public class LevelTests : GameTest
 		pikeBall.rigidbody.velocity = new Vector3(0f, -3f, 0f);
 		ironPikeBall.transform.position = new Vector3(6f, 0f, 0f);
 		ironPikeBall.rigidbody.velocity = new Vector3(0f, -3f, 0f);
+		pikeBall.transform.rotation = Quaternion.AngleAxis(90f, new Vector3(0f, 0f, 1f));
 		Assert.True(room.door.transform.position.y > 1f);
 		Assert.True(wall.transform.position.x > 31f);
 
 		Press(KeyCode.Delete);
 		Assert.Equal(new Vector3(5f, 5f, 0f), pikeBall.transform.position);
+		Assert.True(pikeBall.transform.rotation == Quaternion.identity);
 		Assert.Equal(new Vector3(0f, 0f, 0f), pikeBall.rigidbody.velocity);
 		Assert.Equal(new Vector3(6f, 5f, 0f), ironPikeBall.transform.position);
 		Assert.Equal(new Vector3(0f, 0f, 0f), ironPikeBall.rigidbody.velocity);

@@ -16,6 +16,11 @@ namespace NinjaMomie
 		/// </summary>
 		private static float m_ftimerLaunchSound;
 		
+		/// <summary>
+		/// The one leverable that runs the shared cooldown down, so that it counts once a frame.
+		/// </summary>
+		private static Leverable m_leverableTimer;
+		
 		// Use this for initialization
 		void Start ()
 		{
@@ -29,7 +34,10 @@ namespace NinjaMomie
 		{
 			base.update();
 			
-			if(m_ftimerLaunchSound > 0.0f)
+			if(!m_leverableTimer)
+				m_leverableTimer = this;
+			
+			if(m_ftimerLaunchSound > 0.0f && m_leverableTimer == this)
 				m_ftimerLaunchSound -= Time.deltaTime;
 		}
 	
