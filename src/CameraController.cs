@@ -209,31 +209,31 @@ public class CameraController : MonoBehaviour
 			int iTimer = (int)m_ftimerGame;
 			
 			// E.g. 125.37 s shows as 02'' 05' 37.
-			int iTimerMin = (int)(iTimer / 60);
+			int iTimerMin = iTimer / 60;
 			int iTimerSec = iTimer - iTimerMin * 60;
-			int iTimerOther = (int)((((m_ftimerGame - (int)m_ftimerGame))) * 100);
+			int iTimerOther = (int)((m_ftimerGame - (int)m_ftimerGame) * 100);
 			
-			string szTimerSTMP = iTimerMin.ToString();
-			string szSecSTMP = iTimerSec.ToString();
-			string szOtherSTMP = iTimerOther.ToString();
+			string szTimerMin = iTimerMin.ToString();
+			string szTimerSec = iTimerSec.ToString();
+			string szTimerOther = iTimerOther.ToString();
 			
 			if(iTimerMin < 10)
 			{
 				// Pads to two digits by prefixing the int 0, which concatenates as "0".
-				szTimerSTMP = 0 + iTimerMin.ToString();
+				szTimerMin = 0 + iTimerMin.ToString();
 			}
 			
 			if(iTimerSec < 10)
 			{
-				szSecSTMP = 0 + iTimerSec.ToString();
+				szTimerSec = 0 + iTimerSec.ToString();
 			}
 			
 			if(iTimerOther < 10)
 			{
-				szOtherSTMP = 0 + iTimerOther.ToString();
+				szTimerOther = 0 + iTimerOther.ToString();
 			}
 			
-			string szFinalText = szTimerSTMP + "'' " + szSecSTMP + "' " + szOtherSTMP;
+			string szFinalText = szTimerMin + "'' " + szTimerSec + "' " + szTimerOther;
 			
 			// Centres roughly by assuming each character is 0.15 of the font size wide.
 			GUI.Label(new Rect(Screen.width * 0.5f - ( szFinalText.Length * 0.15f * m_styleTextTimer.fontSize),
