@@ -72,9 +72,7 @@ public class Adventurer : Entity
 					m_ftimerAfterStand =  Random.Range(5, 20) * 0.1f;
 					
 					m_animation.setAnimation((int)ADVENTURER_ANIMATION.STAND);
-					Vector3 v3NUll = new Vector3(0f, 0f, 0f);
-					
-					rigidbody.velocity = v3NUll;
+					rigidbody.velocity = new Vector3(0f, 0f, 0f);
 				}
 				else if(m_ftimerAfterStand <= 0f && !m_bscared && m_trigerFront.isInCollide() 
 					&& m_animation.getCurrentAnimationId() == (int)ADVENTURER_ANIMATION.STAND)
@@ -129,8 +127,7 @@ public class Adventurer : Entity
 	{	
 		m_isens *= -1;
 		
-		Vector3 v3NUll = new Vector3(0f, 0f, 0f);
-		rigidbody.velocity = v3NUll;
+		rigidbody.velocity = new Vector3(0f, 0f, 0f);
 		rigidbody.useGravity = true;
 		
 		if(m_isens > 0)
@@ -145,14 +142,12 @@ public class Adventurer : Entity
 	
 	private void updateAnimation()
 	{
-		Vector3 v3Nul = new Vector3(0f, 0f, 0f);
-		
         Vector3 v3v = rigidbody.velocity;
         // Velocity is truncated to ints, so speeds under 1 on every axis count as still and leave
         // the current animation.
         Vector3 v3velo = new Vector3((int)v3v.x, (int)rigidbody.velocity.y, (int)rigidbody.velocity.z);
 
-		if (v3velo != v3Nul)
+		if (v3velo != new Vector3(0f, 0f, 0f))
 		{
 			if (m_animation.getCurrentAnimationId() != (int)ADVENTURER_ANIMATION.RUN)
 			{

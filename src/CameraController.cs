@@ -70,8 +70,7 @@ public class CameraController : MonoBehaviour
 	void Update ()
 	{
 		Vector3 v3CameraPos = transform.position;
-		Vector3 v3PlayerPos = m_player.transform.position;
-		v3CameraPos.x = v3PlayerPos.x;
+		v3CameraPos.x = m_player.transform.position.x;
 		v3CameraPos.y = m_player.transform.position.y;
 		transform.position = v3CameraPos;
 		

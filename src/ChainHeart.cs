@@ -27,8 +27,7 @@ public class ChainHeart : MonoBehaviour
 				
 				if(trs)
 				{
-					Color col = new Color(0.0f, 0.0f, 0.0f, 0.0f);
-					trs.renderer.material.color = col;
+					trs.renderer.material.color = new Color(0.0f, 0.0f, 0.0f, 0.0f);
 					m_icurrentIdChild++;
 					bruptur = false;
 				}
@@ -52,8 +51,7 @@ public class ChainHeart : MonoBehaviour
 					
 					if(trs)
 					{
-						Color col = new Color(0.0f, 0.0f, 0.0f, 0.0f);
-						trs.renderer.material.color = col;
+						trs.renderer.material.color = new Color(0.0f, 0.0f, 0.0f, 0.0f);
 						m_icurrentIdChild++;
 						
 						// 0.05 s between links.

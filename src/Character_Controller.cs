@@ -105,8 +105,7 @@ public class Character_Controller : NinjaMomie.Entity
                 }
                 else
                 {
-                    Vector3 vspeed = new Vector3(0, 0, 0);
-                    this.rigidbody.velocity = vspeed;
+                    this.rigidbody.velocity = new Vector3(0, 0, 0);
                     this.rigidbody.useGravity = false;
                 }
             }
@@ -116,8 +115,7 @@ public class Character_Controller : NinjaMomie.Entity
         }
         else if (this.m_bkill && this.m_animation.m_bend)
         {
-            Vector3 vspeed = new Vector3(0, 0, 0);
-            this.rigidbody.velocity = vspeed;
+            this.rigidbody.velocity = new Vector3(0, 0, 0);
 
             // Reached only once the death animation has ended; the first pass starts a held fade,
             // later passes wait for the fade to finish and then respawn.
@@ -229,8 +227,7 @@ public class Character_Controller : NinjaMomie.Entity
     {
         // Velocity and gravity are cleared before moving to the checkpoint so no speed from the
         // death carries over.
-        Vector3 vspeed = new Vector3(0, 0, 0);
-        this.rigidbody.velocity = vspeed;
+        this.rigidbody.velocity = new Vector3(0, 0, 0);
         this.rigidbody.useGravity = false;
         this.m_finvulnerableTime = 0.1f;
 
@@ -262,7 +259,7 @@ public class Character_Controller : NinjaMomie.Entity
     {
         // Indices 0 and 1 (UP, DOWN) read the vertical axis and 2 and 3 (RIGHT, LEFT) the
         // horizontal one; both entries of an axis react to either sign.
-        for (int i = 0; i < 4; i++)
+        for (int i = 0; i < (int)DASH_DIRECTION.MAX_DASH_DIRECTION; i++)
         {
             m_bkeyDashPressed[i] = false;
             string currentAxe = "DashVertical";
@@ -370,8 +367,7 @@ public class Character_Controller : NinjaMomie.Entity
                     this.m_bslideBegin = false;
                 }
 
-                Vector3 speed = new Vector3(0, 0, 0);
-                this.rigidbody.velocity = speed;
+                this.rigidbody.velocity = new Vector3(0, 0, 0);
                 this.rigidbody.useGravity = false;
                 // Starts the hang: gravity stays off for m_fhangingTime seconds before control
                 // comes back.
@@ -466,8 +462,7 @@ public class Character_Controller : NinjaMomie.Entity
         // rest.
         if (breturn)
         {
-            Vector3 speed = new Vector3(0, 0, 0);
-            this.rigidbody.velocity = speed;
+            this.rigidbody.velocity = new Vector3(0, 0, 0);
             this.rigidbody.useGravity = false;
             this.m_ftimerDashLaunched = this.CHARACTER_CONTROLLER_TIME_FOR_LAUNCH_DASH;
             m_ftimerAfterDash = 0;
@@ -877,9 +872,7 @@ public class Character_Controller : NinjaMomie.Entity
                 // is.
                 if (vspeed != new Vector3(0, 0, 0))
                 {
-                    currentSpeed = new Vector3(0, 0, 0);
-                    currentSpeed += vspeed;
-                    this.rigidbody.velocity = currentSpeed;
+                    this.rigidbody.velocity = vspeed;
                 }
             }
         }
@@ -999,7 +992,6 @@ public class Character_Controller : NinjaMomie.Entity
     /*--------------------------------------*/
     void updateAnimation()
     {
-        Vector3 vzero = new Vector3(0, 0, 0);
         Vector3 vroundSpeed;
         Vector3 currentSpeed = this.rigidbody.velocity;
 
@@ -1044,7 +1036,7 @@ public class Character_Controller : NinjaMomie.Entity
                         // branches de base momie
                         else
                         {
-                            if (vroundSpeed == vzero)
+                            if (vroundSpeed == new Vector3(0, 0, 0))
                             {
                                 if (this.m_animation.getCurrentAnimationName() != "momie_stand")
                                 {

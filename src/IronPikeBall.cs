@@ -19,8 +19,7 @@ public class IronPikeBall : NinjaMomie.Reinitable
 	
 	protected override void reinit()
 	{
-		Vector3 v3velocite = new Vector3(0.0f, 0.0f, 0.0f);
-		rigidbody.velocity = v3velocite;
+		rigidbody.velocity = new Vector3(0.0f, 0.0f, 0.0f);
 		
 		transform.position = m_v3initPosition;
 	}

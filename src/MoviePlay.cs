@@ -15,7 +15,7 @@ public class MoviePlay : MonoBehaviour
 	void OnGUI()
 	{
 		// texture screen
-		GUI.DrawTexture(new Rect(0f, 0f, Screen.width, Screen.height), movie as Texture);
+		GUI.DrawTexture(new Rect(0f, 0f, Screen.width, Screen.height), movie);
 		// Called every GUI event; starting an already playing movie is repeated each time.
 		movie.Play();
 		

@@ -32,13 +32,8 @@ public class PathWaypoint : MonoBehaviour
 			m_listWaypoint[i].m_position = m_listWaypoint[i].m_position + this.transform.position;
 		}
 		
-		Vector3 v3;
-		v3.x = 0;
-		v3.y = 0;
-		v3.z = 0;
-		
 		// The sign of the cross product's y marks which side of the target the object is on.
-		v3 = this.transform.position - m_listWaypoint[m_icurrentWaypoint].m_position;
+		Vector3 v3 = this.transform.position - m_listWaypoint[m_icurrentWaypoint].m_position;
 		
 		Vector3 v3Perpendicular = new Vector3(0.0f, 0.0f, -1.0f);
 		
@@ -57,11 +52,7 @@ public class PathWaypoint : MonoBehaviour
 		// verif si on a pas trop avancer
 		bool bwaypointDestinated = false;
 		
-		Vector3 v3;
-		v3.x = 0;
-		v3.y = 0;
-		v3.z = 0;
-		v3 = this.transform.position - m_listWaypoint[m_icurrentWaypoint].m_position;
+		Vector3 v3 = this.transform.position - m_listWaypoint[m_icurrentWaypoint].m_position;
 		
 		Vector3 v3Perpendicular = new Vector3(0.0f, 0.0f, -1.0f);
 		

@@ -23,11 +23,8 @@ public class PikeBall : NinjaMomie.Reinitable
 		
 		Vector3 v3velocite = new Vector3(0.0f, 0.0f, 0.0f);
 		
-		// Identity: no rotation.
-		Quaternion quaternion = new Quaternion(0.0f,0.0f,0.0f,1.0f);
-		
 		transform.position = m_v3initPosition;
-		transform.rotation = quaternion;
+		transform.rotation = Quaternion.identity;
 		rigidbody.velocity = v3velocite;
 		rigidbody.angularVelocity = v3velocite;
 	}

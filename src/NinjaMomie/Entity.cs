@@ -25,8 +25,7 @@ namespace NinjaMomie
 			// Velocity is zeroed every frame while killed so nothing moves a dead entity.
 			if(m_bkill)
 			{
-				Vector3 v3velocite = new Vector3(0.0f, 0.0f, 0.0f);
-				rigidbody.velocity = v3velocite;
+				rigidbody.velocity = new Vector3(0.0f, 0.0f, 0.0f);
 			}
 		}
 		
@@ -35,8 +34,7 @@ namespace NinjaMomie
 		{
 			m_bkill = true;
 			
-			Vector3 v3velocite = new Vector3(0.0f, 0.0f, 0.0f);
-			rigidbody.velocity = v3velocite;
+			rigidbody.velocity = new Vector3(0.0f, 0.0f, 0.0f);
 			
 			// On met le gravity scale a zero pour empecher la chute d'un entité en mode geler
 			rigidbody.useGravity = false;
