@@ -210,11 +210,11 @@ public class CameraController : MonoBehaviour
 			// E.g. 125.37 s shows as 02'' 05' 37.
 			int iTimerMin = iTimer / 60;
 			int iTimerSec = iTimer - iTimerMin * 60;
-			int iTimerOther = (int)((m_ftimerGame - (int)m_ftimerGame) * 100);
+			int iTimerCentieme = (int)((m_ftimerGame - (int)m_ftimerGame) * 100);
 			
 			string szTimerMin = iTimerMin.ToString();
 			string szTimerSec = iTimerSec.ToString();
-			string szTimerOther = iTimerOther.ToString();
+			string szTimerCentieme = iTimerCentieme.ToString();
 			
 			if(iTimerMin < 10)
 			{
@@ -227,12 +227,12 @@ public class CameraController : MonoBehaviour
 				szTimerSec = 0 + iTimerSec.ToString();
 			}
 			
-			if(iTimerOther < 10)
+			if(iTimerCentieme < 10)
 			{
-				szTimerOther = 0 + iTimerOther.ToString();
+				szTimerCentieme = 0 + iTimerCentieme.ToString();
 			}
 			
-			string szFinalText = szTimerMin + "'' " + szTimerSec + "' " + szTimerOther;
+			string szFinalText = szTimerMin + "'' " + szTimerSec + "' " + szTimerCentieme;
 			
 			// Centres roughly by assuming each character is 0.15 of the font size wide.
 			GUI.Label(new Rect(Screen.width * 0.5f - ( szFinalText.Length * 0.15f * m_styleTextTimer.fontSize),

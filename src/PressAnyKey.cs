@@ -68,9 +68,7 @@ public class PressAnyKey : MonoBehaviour
 		{
 			if(m_colorFade.a < 1.0f)
 			{
-				Color color = m_colorFade;
-				color.a += Time.deltaTime;
-				m_colorFade = color;
+				m_colorFade.a += Time.deltaTime;
 			}
 			
 			Graphics.DrawTexture (new Rect (0, 0, Screen.width, Screen.height), m_fade, new Rect (0, 0, Screen.width, Screen.height), 0, 0, 0, 0, m_colorFade);
